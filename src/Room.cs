@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Room : MonoBehaviour
+{
+    public bool hasTopDoor;
+    public bool hasBottomDoor;
+    public bool hasLeftDoor;
+    public bool hasRightDoor;
+    public Vector2 position;
+
+    public GameObject doorTopObj;
+    public GameObject doorBottomObj;
+    public GameObject doorLeftObj;
+    public GameObject doorRightObj;
+
+    public void SetupDoors(bool top, bool bottom, bool left, bool right)
+    {
+        doorTopObj.SetActive(top);
+        doorBottomObj.SetActive(bottom);
+        doorLeftObj.SetActive(left);
+        doorRightObj.SetActive(right);
+    }
+
+    public bool HasDoor(Direction direction)
+    {
+        switch (direction)
+        {
+            case Direction.Up: return hasTopDoor;
+            case Direction.Down: return hasBottomDoor;
+            case Direction.Left: return hasLeftDoor;
+            case Direction.Right: return hasRightDoor;
+            default: return false;
+        }
+    }
+}

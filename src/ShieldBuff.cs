@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[CreateAssetMenuAttribute(menuName = "Powerups/ShieldBuff")]
+public class ShieldBuff : PowerupEffect
+{
+    public int amount = 20;
+
+    public override void Apply(GameObject target)
+    {
+        if (target.GetComponent<PlayerHealth>().currentDefense < target.GetComponent<PlayerHealth>().maxDefense)
+        {
+            target.GetComponent<PlayerHealth>().GainDefense(amount);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StartMenu : MonoBehaviour
+{
+    public void Exit()
+    {
+        Debug.Log("Salir");
+        Application.Quit();
+    }
+}
