@@ -102,6 +102,7 @@ public class DungeonGenerator : MonoBehaviour
             {
                 room.hasRightDoor = false;
             }
+            room.SetupDoors(room.hasTopDoor, room.hasBottomDoor, room.hasLeftDoor, room.hasRightDoor);
         }
     }
 

@@ -39,6 +39,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_PhysicalPoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_physicalpoints(remainingPoints);
+            loadBGInfo.PostPoints(2, purchaseCost);
 
             physical.text = "Physical = " + remainingPoints.ToString();
         }
@@ -72,6 +73,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_CognitivePoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_Cognitivepoints(remainingPoints);
+            loadBGInfo.PostPoints(4, purchaseCost);
 
             cognitive.text = "Cognitive = " + remainingPoints.ToString();
         }
@@ -107,6 +109,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_LinguisticPoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_Linguisticpoints(remainingPoints);
+            loadBGInfo.PostPoints(5, purchaseCost);
 
             linguistic.text = "Linguistic = " + remainingPoints.ToString();
         }
@@ -140,6 +143,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_SocialPoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_socialpoints(remainingPoints);
+            loadBGInfo.PostPoints(1, purchaseCost);
 
             social.text = "Social = " + remainingPoints.ToString();
         }
@@ -174,6 +178,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_AffectivePoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_Affectivepoints(remainingPoints);
+            loadBGInfo.PostPoints(3, purchaseCost);
 
             affective.text = "Affective = " + remainingPoints.ToString();
         }
@@ -208,6 +213,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_PhysicalPoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_physicalpoints(remainingPoints);
+            loadBGInfo.PostPoints(2, purchaseCost);
 
             physical.text = "Physical = " + remainingPoints.ToString();
         }
@@ -242,6 +248,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_AffectivePoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_Affectivepoints(remainingPoints);
+            loadBGInfo.PostPoints(3, purchaseCost);
 
             affective.text = "Affective = " + remainingPoints.ToString();
         }
@@ -276,6 +283,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_PhysicalPoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_physicalpoints(remainingPoints);
+            loadBGInfo.PostPoints(2, purchaseCost);
 
             physical.text = "Physical = " + remainingPoints.ToString();
         }
@@ -309,6 +317,7 @@ public class PointShopMenu : MonoBehaviour
             int remainingPoints = BGamesWebAux.GetWEB_LinguisticPoints() - purchaseCost;
 
             BGamesWebAux.SetWEB_Linguisticpoints(remainingPoints);
+            loadBGInfo.PostPoints(5, purchaseCost);
 
             linguistic.text = "Linguistic = " + remainingPoints.ToString();
         }

@@ -16,6 +16,7 @@ public class StartPlayer : MonoBehaviour
 
         setTransform(player);
         setWeapon(player, weaponIndex);
+        setStats(player);
         setUI(player, player_sprite);
         setRooms(player);
     }
@@ -78,6 +79,7 @@ public class StartPlayer : MonoBehaviour
             Bullet bulletStats = playerWeapon.bulletPrefab.GetComponent<Bullet>();
             bulletStats.bulletDamage = PlayerPrefs.GetFloat(weaponName + "_damage", bulletStats.bulletDamage);
             playerWeapon.fireRate = PlayerPrefs.GetFloat(weaponName + "_fireRate", playerWeapon.fireRate);
+            bulletStats.speed = PlayerPrefs.GetFloat(weaponName + "_bulletSpeed", bulletStats.speed);
         } 
     }
 

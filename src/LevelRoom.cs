@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelRoom : MonoBehaviour
+{
+    public int RoomNumber;
+    public bool Cleared;
+}

@@ -1,0 +1,44 @@
+// Stand-in for Unity's PlayerPrefs (UnityEngine), kept in memory, for running the game's scripts without the engine.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        private static T Get<T>(string key, T defaultValue)
+        {
+            lock (values) return values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
+        }
+
+        private static void Set(string key, object value)
+        {
+            lock (values) values[key] = value;
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
+        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
+        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value ?? "");
+
+        public static bool HasKey(string key)
+        {
+            lock (values) return values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            lock (values) values.Remove(key);
+        }
+
+        public static void DeleteAll()
+        {
+            lock (values) values.Clear();
+        }
+
+        public static void Save() { }
+    }
+}
