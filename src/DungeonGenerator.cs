@@ -67,8 +67,6 @@ public class DungeonGenerator : MonoBehaviour
             }
         }
 
-        CloseUnconnectedDoors();
-
         if (lastRoom != null)
         {
             List<Direction> lastRoomDoors = GetAvailableDoors(lastRoom);
@@ -79,6 +77,8 @@ public class DungeonGenerator : MonoBehaviour
                 GenerateFinalRoom(finalRoomPos, OppositeDirection(direction));
             }
         }
+
+        CloseUnconnectedDoors();
     }
 
     void CloseUnconnectedDoors()
@@ -127,7 +127,9 @@ public class DungeonGenerator : MonoBehaviour
 
         if (finalRoomPrefab != null)
         {
-            Instantiate(finalRoomPrefab, position, Quaternion.identity);
+            Room finalRoom = Instantiate(finalRoomPrefab, position, Quaternion.identity).GetComponent<Room>();
+            finalRoom.position = position;
+            rooms.Add(position, finalRoom);
         }
     }
 

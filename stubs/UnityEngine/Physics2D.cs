@@ -107,12 +107,13 @@ namespace UnityEngine
                 body.target = null;
             }
             List<Collider2D> all = Colliders();
+            List<Rigidbody2D> bodies = all.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if ((ra == null && rb == null) || ra == rb || ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     if (Overlaps(a, b)) now.Add((a, b));
                 }
