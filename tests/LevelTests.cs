@@ -127,7 +127,7 @@ public class LevelTests : GameTest
         string o = Run("wait 0.1");
         Assert.Contains("Log: total Dropped items:", o);
         Assert.False(GameObject.Find("Chest").GetComponent<Collider2D>().enabled);
-        Assert.NotEmpty(GameObject.Find("1").transform.Cast<Transform>().Where(t => t.position.y == 1));
+        Assert.Contains(GameObject.Find("1").transform.Cast<Transform>(), t => t.position.y == 1);
     }
 
     [Fact]
