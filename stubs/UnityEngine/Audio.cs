@@ -4,22 +4,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-        public float length = 1f;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, time;
-        public bool loop, mute, playOnAwake = true;
-        public Audio.AudioMixerGroup outputAudioMixerGroup;
+        public float volume = 1f, pitch = 1f;
+        public bool loop;
         public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            time = 0f;
             isPlaying = clip != null;
             Announce(clip);
         }
@@ -39,8 +34,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { }
-
     public class AudioMixer : Object
     {
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();

@@ -213,21 +213,18 @@ namespace UnityEngine
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta * timeScale;
         public static float unscaledDeltaTime => frameDelta;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static int frameCount => EngineLoop.FrameCount;
 
         internal static void BeginFrame(float step)
         {
             frameDelta = step;
             time += step * timeScale;
-            unscaledTime += step;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
             frameDelta = 0f;
-            time = unscaledTime = 0f;
+            time = 0f;
         }
     }
 }

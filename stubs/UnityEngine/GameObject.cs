@@ -85,7 +85,6 @@ namespace UnityEngine
         public static GameObject Find(string name) => Live().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Live().FirstOrDefault(g => g.tag == tag);
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Live().Where(g => g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -97,9 +96,7 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
         public bool CompareTag(string tag) => go.CompareTag(tag);
@@ -120,8 +117,6 @@ namespace UnityEngine
                     EngineLoop.Send(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -149,8 +144,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutines(this, routine);
         public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
         public void Invoke(string methodName, float time) => EngineLoop.invokes.Add((this, methodName, Time.time + time));
-        public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.owner == this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

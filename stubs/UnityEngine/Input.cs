@@ -27,9 +27,7 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool isDown) => buttons[button] = isDown;
 
         public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetMouseButton(int button) => buttons[button];
 
         internal static void BeginFrame()

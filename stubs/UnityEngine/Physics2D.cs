@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1f;
-        public bool isKinematic;
         internal Vector2? target;
 
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
@@ -45,17 +44,11 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collision2D(Collider2D collider, Collider2D otherCollider)
-        {
-            this.collider = collider;
-            this.otherCollider = otherCollider;
-        }
+        public Collision2D(Collider2D collider) => this.collider = collider;
 
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics2D
@@ -64,12 +57,9 @@ namespace UnityEngine
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored[layer1, layer2];
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1) =>
             Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Overlaps(c, point, radius)).ToArray();
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1) => OverlapCircleAll(point, 0f, layerMask).FirstOrDefault();
 
         internal static void Reset()
         {
@@ -114,7 +104,7 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i], b = all[j];
                     Rigidbody2D ra = bodies[i], rb = bodies[j];
-                    if ((ra == null && rb == null) || ra == rb || ignored[a.gameObject.layer, b.gameObject.layer]) continue;
+                    if (ra == rb || ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     if (Overlaps(a, b)) now.Add((a, b));
                 }
             var entered = now.Where(p => !touching.Contains(p)).ToList();
@@ -135,7 +125,7 @@ namespace UnityEngine
         static void Send(Collider2D self, Collider2D other, string message, bool trigger)
         {
             if (!self || !other) return;
-            object arg = trigger ? other : new Collision2D(other, self);
+            object arg = trigger ? other : new Collision2D(other);
             foreach (MonoBehaviour mb in self.gameObject.components.OfType<MonoBehaviour>().ToList())
                 if (mb.awoken && !mb.destroyed) EngineLoop.Send(mb, message, arg);
         }

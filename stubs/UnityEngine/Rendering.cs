@@ -5,30 +5,23 @@ namespace UnityEngine
 {
     public class Sprite : Object { }
 
-    public class Material : Object
-    {
-        public Material() { }
-        public Material(Material source) { name = source.name; }
-    }
+    public class Material : Object { }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material { name = "Sprites-Default" };
-        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public bool flipX, flipY;
-        public Color color = Color.white;
+        public bool flipY;
     }
 
     public class TrailRenderer : Renderer
     {
         public bool emitting = true;
-        public float time = 5f;
     }
 
     public class Animator : Behaviour
@@ -36,24 +29,18 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0f;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
     }
 
     public class CanvasGroup : Component
     {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true;
     }
 
     public static class Gizmos
     {
         public static Color color;
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }
 

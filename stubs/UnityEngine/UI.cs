@@ -41,28 +41,19 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour
-    {
-        public Color color = Color.white;
-    }
-
-    public class Text : Graphic
+    public class Text : MonoBehaviour
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Image : Graphic
+    public class Image : MonoBehaviour
     {
         private float fill = 1f;
         public Sprite sprite;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
-    public class Selectable : MonoBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : MonoBehaviour { }
 
     public class Button : Selectable
     {
