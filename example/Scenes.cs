@@ -142,7 +142,8 @@ public static class Scenes
         return cam;
     }
 
-    // Level "1", "2" or "3": three rooms side by side, 26 units apart; the player starts in room "1" at (0, 0).
+    // Level "1", "2" or "3": three rooms side by side, 26 units apart; the player starts in room "1" at (0, 0),
+    // with a row of 20 coins along the bottom of room "1".
     public static void Level(GameAssets a, int n)
     {
         Managers(a, "Level" + n);
@@ -169,6 +170,7 @@ public static class Scenes
         shop.spawnPoints = new[] { -2f, 0f, 2f }.Select((x, i) => Go("ShopSpot" + (i + 1), shopObject.transform, x, 0).transform).ToArray();
         shop.shopItemPrefab = a.ShopItem; shop.availableLoot = a.ShopLoot.ToArray();
         Place(a.Chest, r1, -6, 2);
+        for (int i = 0; i < 20; i++) Place(a.Coin, r1, i - 9.5f, -4);
         Place(a.Chaser, r2.Find("Enemies"), 3, 2);
         Place(a.Turret, r2.Find("Enemies"), 7, -2);
         var boss = Place(a.Bosses[n - 1], r3.Find("Enemies"), 0, 0, "Boss");

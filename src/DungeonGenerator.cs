@@ -86,19 +86,19 @@ public class DungeonGenerator : MonoBehaviour
         foreach (var entry in rooms)
         {
             Room room = entry.Value;
-            if (room.hasTopDoor && !IsRoomAtPosition(room.position + GetOffset(Direction.Up)))
+            if (room.hasTopDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Up), out Room top) && top.HasDoor(Direction.Down)))
             {
                 room.hasTopDoor = false;
             }
-            if (room.hasBottomDoor && !IsRoomAtPosition(room.position + GetOffset(Direction.Down)))
+            if (room.hasBottomDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Down), out Room bottom) && bottom.HasDoor(Direction.Up)))
             {
                 room.hasBottomDoor = false;
             }
-            if (room.hasLeftDoor && !IsRoomAtPosition(room.position + GetOffset(Direction.Left)))
+            if (room.hasLeftDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Left), out Room left) && left.HasDoor(Direction.Right)))
             {
                 room.hasLeftDoor = false;
             }
-            if (room.hasRightDoor && !IsRoomAtPosition(room.position + GetOffset(Direction.Right)))
+            if (room.hasRightDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Right), out Room right) && right.HasDoor(Direction.Left)))
             {
                 room.hasRightDoor = false;
             }

@@ -8,7 +8,6 @@ public class MusicManager : MonoBehaviour
     public MusicTrack[] tracks;
     public AudioSource musicSource;
 
-    private string currentTrackName;
     private float musicVolume;
     private Coroutine fadeCoroutine;
 
@@ -31,7 +30,6 @@ public class MusicManager : MonoBehaviour
         musicSource.loop = true;
 
         // La primera pista es la del menú principal
-        currentTrackName = tracks[0].trackName;
         musicSource.clip = tracks[0].clip;
         musicSource.Play();
     }
@@ -42,8 +40,6 @@ public class MusicManager : MonoBehaviour
         {
             if (track.trackName == trackName)
             {
-                currentTrackName = trackName;
-
                 if (fadeCoroutine != null)
                 {
                     StopCoroutine(fadeCoroutine);
@@ -56,10 +52,10 @@ public class MusicManager : MonoBehaviour
         Debug.LogWarning("No se encontró la pista de música: " + trackName);
     }
 
-    // Vuelve a empezar la pista actual desde el principio
+    // Vuelve a empezar la música de la partida, "Level1", desde el principio
     public void RestartMusic(float fadeDuration)
     {
-        PlayMusic(currentTrackName, fadeDuration);
+        PlayMusic("Level1", fadeDuration);
     }
 
     public void PauseMusic()

@@ -6,6 +6,7 @@ public class StartMenu : MonoBehaviour
 
     public void Play()
     {
+        TimeTracker.Instance.ResetPlayTime();
         SceneLoader sceneLoader = FindObjectOfType<SceneLoader>();
         sceneLoader.LoadSceneWithDelay("1", loadTime);
         MusicManager.Instance.PlayMusic("Level1", 0.5f);

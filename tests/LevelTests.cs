@@ -133,15 +133,18 @@ public class LevelTests : GameTest
     [Fact]
     public void BuyInTheShop()
     {
+        // the coins are earned along the row at the bottom of room "1"
         Play("1", "wait 0.1");
+        Put(-10, -4);
+        Run("axis Horizontal 1", "wait 4", "axis Horizontal 0");
+        Assert.Equal(20, Controller.coins);
         Put(6, 3);
         string o = Run("wait 0.1", "show");
         var item = Object.FindObjectsOfType<ShopItem>().Single(s => s.transform.position.x == 6);
         Assert.Contains("Price: " + item.price + " coins  |  Press F to buy", o);
-        Controller.coins = item.price;
         o = Run("press F", "wait 0.1");
         Assert.Contains("Sound: buy", o);
-        Assert.Equal(0, Controller.coins);
+        Assert.Equal(20 - item.price, Controller.coins);
         Assert.Equal(2, Object.FindObjectsOfType<ShopItem>().Length);
     }
 
@@ -197,13 +200,17 @@ public class LevelTests : GameTest
     [Fact]
     public void GameOverAndRestart()
     {
-        Play("1", "wait 3.1");
+        // 10 s in the start menu, then a run that dies in level "2": the play time counts from Play
+        Play("StartMenu", "wait 10", "click Play", "wait 2.1");
+        Spawn(Game.Assets.Portal, 2, 0);
+        Run("axis Horizontal 1", "wait 0.4", "axis Horizontal 0", "press F", "wait 6.1");
+        Assert.Equal("2", Scene);
         Health.TakeDamage(1000);
         string o = Output + Run("show");
         Assert.Contains("Sound: death", o);
-        Assert.Contains("GameOverTime: Total Play Time: 00:00:03", o);
+        Assert.Contains("GameOverTime: Total Play Time: 00:00:0", o);
         Assert.Equal(0, Time.timeScale);
-        Run("click GameOverRestart", "wait 4.1");
+        Assert.Contains("Sound: Level1", Run("click GameOverRestart", "wait 4.1"));
         Assert.Equal(("1", 100), (Scene, Health.currentHealth));
     }
 
@@ -328,17 +335,22 @@ public class LevelTests : GameTest
     [Fact]
     public void DungeonHasItsRoomCountAndConnectedDoors()
     {
-        Play("Dungeon", "wait 0.1");
-        var at = Rooms();
-        // totalRooms counts the final room: the generator stops the others at totalRooms - 1.
-        Assert.Single(at.Values, r => r.name.StartsWith("FinalRoom"));
-        Assert.Equal(Find<DungeonGenerator>().totalRooms, at.Count);
-        foreach (var (p, r) in at)
-            foreach (var (open, door, to) in Doors(r))
-            {
-                Assert.Equal(open, door.activeSelf);
-                if (open) Assert.True(at.TryGetValue(p + to, out Room n) && Doors(n).Any(d => d.open && d.to == -to), r.name + " opens to nothing at " + (p + to));
-            }
+        for (int seed = 1; seed <= 6; seed++)
+        {
+            Play("Dungeon");
+            Random.InitState(seed);
+            Run("wait 0.1");
+            var at = Rooms();
+            // totalRooms counts the final room: the generator stops the others at totalRooms - 1.
+            Assert.Single(at.Values, r => r.name.StartsWith("FinalRoom"));
+            Assert.Equal(Find<DungeonGenerator>().totalRooms, at.Count);
+            foreach (var (p, r) in at)
+                foreach (var (open, door, to) in Doors(r))
+                {
+                    Assert.Equal(open, door.activeSelf);
+                    if (open) Assert.True(at.TryGetValue(p + to, out Room n) && Doors(n).Any(d => d.open && d.to == -to), "seed " + seed + ": " + r.name + " opens to nothing at " + (p + to));
+                }
+        }
     }
 
     [Fact]

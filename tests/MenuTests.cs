@@ -46,7 +46,7 @@ public class MenuTests : GameTest
         Assert.False(SessionManager.Instance.IsLoggedIn);
     }
 
-    // Job 2: the next player can't spend the points the one logged out had loaded.
+    // Job 2
     [Fact]
     public void LogoutEndsTheSessionAndReturnsToTheMainMenu()
     {
