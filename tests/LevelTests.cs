@@ -208,7 +208,7 @@ public class LevelTests : GameTest
         Health.TakeDamage(1000);
         string o = Output + Run("show");
         Assert.Contains("Sound: death", o);
-        Assert.Contains("GameOverTime: Total Play Time: 00:00:0", o);
+        Assert.Contains("GameOverTime: Total Play Time: 00:00:00", o);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("Sound: Level1", Run("click GameOverRestart", "wait 4.1"));
         Assert.Equal(("1", 100), (Scene, Health.currentHealth));
