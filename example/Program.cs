@@ -20,8 +20,9 @@ public static class Game
 {
     public static GameAssets Assets { get; private set; }
 
-    static readonly string[] Layers = { "Default", null, null, null, null, null, "Player", "EnemyBullets", "PlayerInvulnerable",
-        "PlayerBullets", "Enemies", "Walls", "Rooms", "Loot" };
+    // The scripts name layers 6, 7 and 9 by number: enemy bullets pass through enemies, each other and the dashing player.
+    static readonly string[] Layers = { "Default", null, null, null, null, null, "Enemies", "EnemyBullets", "Player",
+        "PlayerInvulnerable", "PlayerBullets", "Walls", "Rooms", "Loot" };
 
     // What each layer touches; every pair not listed here (both ways) is ignored.
     static readonly (string layer, string[] touches)[] Matrix =

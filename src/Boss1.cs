@@ -74,8 +74,15 @@ public class Boss1 : MonoBehaviour
         // Activar spawners específicos de Attack 1
         ActivateSpawners(spawnersAttack1, true);
 
+        // Guardar los valores originales y aplicar los de Attack 1
+        BossBulletSpawner.SpawnerType[] originalTypes = new BossBulletSpawner.SpawnerType[spawnersAttack1.Length];
+        float[] originalRates = new float[spawnersAttack1.Length];
+        GameObject[] originalBullets = new GameObject[spawnersAttack1.Length];
+        SetSpawnerValues(spawnersAttack1, newSpawnerTypes1, newRates1, newBullets1, newAngles1, originalTypes, originalRates, originalBullets);
+
         yield return new WaitForSeconds(durationOfAttack1);
 
+        RestoreSpawnerValues(spawnersAttack1, originalTypes, originalRates, originalBullets);
         ActivateSpawners(spawnersAttack1, false);
 
         Debug.Log("Ataque 1 terminado");

@@ -119,7 +119,7 @@ public class Boss2 : MonoBehaviour
             float offsetX = Mathf.Cos(elapsedTime * moveSpeed) * circularMoveRadius;
             float offsetY = Mathf.Sin(elapsedTime * moveSpeed) * circularMoveRadius;
 
-            transform.position = new Vector3(initialPosition.x + offsetX, initialPosition.y + offsetY, transform.position.z);
+            transform.position = new Vector3(initialPosition.x + offsetX - circularMoveRadius, initialPosition.y + offsetY, transform.position.z);
 
             animator.SetFloat("Horizontal", offsetX);
             animator.SetFloat("Vertical", offsetY);

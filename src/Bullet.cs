@@ -27,7 +27,7 @@ public class Bullet : MonoBehaviour {
     private void Start() {
         rigidbody = GetComponent<Rigidbody2D>();
         // Enemy bullets avoid colliding with the player
-        Physics.IgnoreLayerCollision(7, 9);
+        Physics2D.IgnoreLayerCollision(7, 9);
         
         // If the bullet is piercing, start the coroutine to destroy it after the lifetime has passed
         if (isPiercing) {
@@ -69,8 +69,7 @@ public class Bullet : MonoBehaviour {
                 
             }
         }
-
-        if (name == "Rocket") {
+        else if (name == "Rocket") {
             Explosion();
         }
 

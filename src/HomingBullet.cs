@@ -18,8 +18,8 @@ public class HomingBullet : MonoBehaviour
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player").transform;
-        Physics.IgnoreLayerCollision(6, 7);
-        Physics.IgnoreLayerCollision(7, 7);
+        Physics2D.IgnoreLayerCollision(6, 7);
+        Physics2D.IgnoreLayerCollision(7, 7);
         StartCoroutine(DestroyProjectile());
     }
     void Update()

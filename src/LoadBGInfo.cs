@@ -79,6 +79,7 @@ public class LoadBGInfo : MonoBehaviour
             Debug.Log("Can't connect to the server.");
         }
 
+        requestAllAttributes.Dispose();
         yield return 0;
     }
 
@@ -278,6 +279,7 @@ public class LoadBGInfo : MonoBehaviour
             Debug.Log("Can't connect to the server.");
         }
 
+        requestSpend.Dispose();
         yield return 0;
     }
 }

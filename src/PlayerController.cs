@@ -161,7 +161,7 @@ public class PlayerController : MonoBehaviour
     public void increaseSpeed(float buff)
     {
         activeSpeed *= buff;
-        speed = activeSpeed;
+        speed *= buff;
 
         // Play powerup Sfx
         SoundManager.instance.PlaySingle(powerupSfx);

@@ -26,7 +26,7 @@ public class PointShopMenu : MonoBehaviour
             foreach (Characters stat in GameManager.Instance.characters)
             {
                 PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp != null)
                 {
@@ -60,7 +60,7 @@ public class PointShopMenu : MonoBehaviour
             foreach (Characters stat in GameManager.Instance.characters)
             {
                 PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp != null)
                 {
@@ -93,10 +93,10 @@ public class PointShopMenu : MonoBehaviour
             foreach (Weapons stat in GameManager.Instance.weapons)
             {
                 PlayerWeapon1 tmp = stat.playableWeapon.GetComponent<PlayerWeapon1>();
-                Bullet bulletDamage = tmp.bulletPrefab.GetComponent<Bullet>();
-                String name = tmp.name;
+                Bullet bulletDamage = tmp != null ? tmp.bulletPrefab.GetComponent<Bullet>() : null;
+                String name = tmp != null ? tmp.name : null;
 
-                if (tmp != null)
+                if (bulletDamage != null)
                 {
                     bulletDamage.bulletDamage = bulletDamage.bulletDamage * bulletDamageMultiplier;
                     Debug.Log("bullet damage increased to " + bulletDamage.bulletDamage);
@@ -129,10 +129,10 @@ public class PointShopMenu : MonoBehaviour
             foreach (Characters stat in GameManager.Instance.characters)
             {
                 PlayerController tmp1 = stat.playableCharacter.GetComponent<PlayerController>();
-                PlayerBomb tmp = tmp1.bombPrefab.GetComponent<PlayerBomb>();
-                String name = tmp1.name;
+                PlayerBomb tmp = tmp1 != null ? tmp1.bombPrefab.GetComponent<PlayerBomb>() : null;
+                String name = tmp1 != null ? tmp1.name : null;
 
-                if (tmp1 != null)
+                if (tmp != null)
                 {
                     tmp.increaseRadius(radiusMultiplier);
                 }
@@ -164,7 +164,7 @@ public class PointShopMenu : MonoBehaviour
             {
                 PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
                 PlayerHealth tmp1 = stat.playableCharacter.GetComponent<PlayerHealth>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp1 != null)
                 {
@@ -199,7 +199,7 @@ public class PointShopMenu : MonoBehaviour
             foreach (Characters stat in GameManager.Instance.characters)
             {
                 PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp != null)
                 {
@@ -234,7 +234,7 @@ public class PointShopMenu : MonoBehaviour
             {
                 PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
                 PlayerHealth tmp1 = stat.playableCharacter.GetComponent<PlayerHealth>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp1 != null)
                 {
@@ -269,7 +269,7 @@ public class PointShopMenu : MonoBehaviour
             foreach (Characters stat in GameManager.Instance.characters)
             {
                 PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp != null)
                 {
@@ -303,7 +303,7 @@ public class PointShopMenu : MonoBehaviour
             foreach (Weapons stat in GameManager.Instance.weapons)
             {
                 PlayerWeapon1 tmp = stat.playableWeapon.GetComponent<PlayerWeapon1>();
-                String name = tmp.name;
+                String name = tmp != null ? tmp.name : null;
 
                 if (tmp != null)
                 {

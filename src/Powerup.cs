@@ -16,11 +16,14 @@ public class Powerup : MonoBehaviour
             }
 
             Inventory playerInventory = collision.GetComponent<Inventory>();
-            if (playerInventory != null && powerupEffect.powerupName != "Heal" && powerupEffect.powerupName != "Shield")
+            if (playerInventory != null && powerupEffect != null && powerupEffect.powerupName != "Heal" && powerupEffect.powerupName != "Shield")
             {
                 playerInventory.AddItem(powerupSprite);
             }
-            powerupEffect.Apply(collision.gameObject);
+            if (powerupEffect != null)
+            {
+                powerupEffect.Apply(collision.gameObject);
+            }
             Destroy(gameObject);
         }
     }

@@ -13,9 +13,9 @@ public class ShopItem : MonoBehaviour
 
     public void Configure(Loot loot, int price)
     {
-        this.lootPrefab = loot.lootPrefab;
+        this.lootPrefab = loot != null ? loot.lootPrefab : null;
         this.price = price;
-        this.itemName = loot.lootName;
+        this.itemName = loot != null ? loot.lootName : null;
 
         SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
         if (loot != null && spriteRenderer != null)

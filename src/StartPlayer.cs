@@ -26,7 +26,7 @@ public class StartPlayer : MonoBehaviour
         // If the player has a PlayerController
         if (player.GetComponent<PlayerController>() != null)
         {
-            PlayerController.playerTransform = transform;
+            PlayerController.playerTransform = player.transform;
         }
     }
 

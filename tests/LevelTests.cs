@@ -42,7 +42,10 @@ public class LevelTests : GameTest
         Assert.InRange(Player.transform.position.x, 4.5f, 5.5f);
         string dash = Run("press Space");
         Assert.Equal((true, "PlayerInvulnerable"), (dash.Contains("Sound: dash"), LayerMask.LayerToName(Player.layer)));
+        // a speed power-up taken mid-dash raises the base speed, not the dash's
+        Spawn(Game.Assets.Loot.Single(l => l.lootName == "Speed Up").lootPrefab, Player.transform.position.x, 0);
         Run("wait 0.4");
+        Assert.Equal(5 * 1.5f, Controller.speed);
         // the dash is over, and cooling down
         Assert.Equal((false, "Player"), (Run("press Space").Contains("Sound: dash"), LayerMask.LayerToName(Player.layer)));
         Assert.Equal(Player.transform.position.x, Camera.main.transform.position.x, 2);
@@ -78,7 +81,10 @@ public class LevelTests : GameTest
     [Fact]
     public void EnemiesShootThePlayer()
     {
-        string o = Play("1", "axis Horizontal 1", "wait 5.4", "axis Horizontal 0", "wait 2", "show");
+        // with enemies and their bullets left to the bullets' own IgnoreLayerCollision, as they spawn inside the enemy
+        Play("1");
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Enemies"), LayerMask.NameToLayer("EnemyBullets"), false);
+        string o = Run("axis Horizontal 1", "wait 5.4", "axis Horizontal 0", "wait 2", "show");
         Assert.Contains("Sound: hurt", o);
         Assert.InRange(Health.currentDefense, 0, 49);
         Assert.Contains("DefenseText:  " + Health.currentDefense, o);
@@ -158,6 +164,18 @@ public class LevelTests : GameTest
         Assert.Contains("BossHealthBar: fill 1", o);
         Assert.Contains("Log: Ataque 1 iniciado", o);
         Assert.Contains("BossBullet(Clone)", o);
+    }
+
+    [Fact]
+    public void SecondBossBeginsItsCircleWhereItStands()
+    {
+        PlayLevel("2", "wait 0.1");
+        Put(44, 0);
+        Run("wait 0.1");
+        Put(0, 0);
+        Run("wait 9.2");
+        Assert.Contains("Log: Ataque 2 iniciado", Output);
+        Assert.InRange(GameObject.Find("Boss").transform.position.x, 51, 53);
     }
 
     [Fact]
@@ -307,6 +325,14 @@ public class LevelTests : GameTest
         Assert.Contains("Sound: no_coins", o);
         Assert.Equal(item.price - 1, Controller.coins);
         Assert.Equal(3, Object.FindObjectsOfType<ShopItem>().Length);
+        // a shop with fewer loot entries than spots still fills them all
+        var go = new GameObject("Shop2");
+        go.SetActive(false);
+        var shop = go.AddComponent<Shop>();
+        shop.spawnPoints = new[] { go.transform, go.transform };
+        shop.shopItemPrefab = Game.Assets.ShopItem; shop.availableLoot = new[] { Game.Assets.ShopLoot[0] };
+        go.SetActive(true);
+        Assert.Equal(2, go.GetComponentsInChildren<ShopItem>().Length);
     }
 
     [Fact]

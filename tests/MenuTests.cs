@@ -222,6 +222,7 @@ public class MenuTests : GameTest
         Assert.Contains(Lines("Rogue(Clone) (0, 0)", "Launcher(Clone) (0, -0.2)"), shown);
         Assert.Contains("HealthText:  96", shown);
         Assert.Equal(25f, Find<PlayerWeapon1>().bulletPrefab.GetComponent<Bullet>().bulletDamage);
+        Assert.Same(Find<PlayerController>().transform, PlayerController.playerTransform);
     }
 
     [Fact]
