@@ -86,19 +86,19 @@ public class DungeonGenerator : MonoBehaviour
         foreach (var entry in rooms)
         {
             Room room = entry.Value;
-            if (room.hasTopDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Up), out Room top) && top.HasDoor(Direction.Down)))
+            if (room.hasTopDoor && !HasFacingDoor(room, Direction.Up))
             {
                 room.hasTopDoor = false;
             }
-            if (room.hasBottomDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Down), out Room bottom) && bottom.HasDoor(Direction.Up)))
+            if (room.hasBottomDoor && !HasFacingDoor(room, Direction.Down))
             {
                 room.hasBottomDoor = false;
             }
-            if (room.hasLeftDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Left), out Room left) && left.HasDoor(Direction.Right)))
+            if (room.hasLeftDoor && !HasFacingDoor(room, Direction.Left))
             {
                 room.hasLeftDoor = false;
             }
-            if (room.hasRightDoor && !(rooms.TryGetValue(room.position + GetOffset(Direction.Right), out Room right) && right.HasDoor(Direction.Left)))
+            if (room.hasRightDoor && !HasFacingDoor(room, Direction.Right))
             {
                 room.hasRightDoor = false;
             }
@@ -160,6 +160,11 @@ public class DungeonGenerator : MonoBehaviour
     bool IsRoomAtPosition(Vector2 position)
     {
         return rooms.ContainsKey(position);
+    }
+
+    bool HasFacingDoor(Room room, Direction direction)
+    {
+        return rooms.TryGetValue(room.position + GetOffset(direction), out Room next) && next.HasDoor(OppositeDirection(direction));
     }
 
     GameObject GetRandomRoomWithDoor(Direction requiredDoor)
