@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum Direction { Up, Down, Left, Right }
-
 [System.Serializable]
 public struct MusicTrack
 {
