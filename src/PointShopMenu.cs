@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,14 +22,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_PhysicalPoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerController controller = character.playableCharacter.GetComponent<PlayerController>();
 
-                if (tmp != null)
+                if (controller != null)
                 {
-                    tmp.reduceDashCooldown(dashCooldownMultiplier);
+                    controller.reduceDashCooldown(dashCooldownMultiplier);
                 }
             }
 
@@ -57,14 +55,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_CognitivePoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerController controller = character.playableCharacter.GetComponent<PlayerController>();
 
-                if (tmp != null)
+                if (controller != null)
                 {
-                    tmp.increaseDashDuration(dashDurationAmount);
+                    controller.increaseDashDuration(dashDurationAmount);
                 }
             }
 
@@ -90,16 +87,15 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_LinguisticPoints() >= purchaseCost)
         {
-            foreach (Weapons stat in GameManager.Instance.weapons)
+            foreach (Weapons weapon in GameManager.Instance.weapons)
             {
-                PlayerWeapon1 tmp = stat.playableWeapon.GetComponent<PlayerWeapon1>();
-                Bullet bulletDamage = tmp != null ? tmp.bulletPrefab.GetComponent<Bullet>() : null;
-                String name = tmp != null ? tmp.name : null;
+                PlayerWeapon1 playerWeapon = weapon.playableWeapon.GetComponent<PlayerWeapon1>();
+                Bullet bullet = playerWeapon != null ? playerWeapon.bulletPrefab.GetComponent<Bullet>() : null;
 
-                if (bulletDamage != null)
+                if (bullet != null)
                 {
-                    bulletDamage.bulletDamage = bulletDamage.bulletDamage * bulletDamageMultiplier;
-                    Debug.Log("bullet damage increased to " + bulletDamage.bulletDamage);
+                    bullet.bulletDamage = bullet.bulletDamage * bulletDamageMultiplier;
+                    Debug.Log("bullet damage increased to " + bullet.bulletDamage);
                 }
             }
             SoundManager.instance.PlaySingle(upgradeSound);
@@ -126,15 +122,14 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_SocialPoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp1 = stat.playableCharacter.GetComponent<PlayerController>();
-                PlayerBomb tmp = tmp1 != null ? tmp1.bombPrefab.GetComponent<PlayerBomb>() : null;
-                String name = tmp1 != null ? tmp1.name : null;
+                PlayerController controller = character.playableCharacter.GetComponent<PlayerController>();
+                PlayerBomb bomb = controller != null ? controller.bombPrefab.GetComponent<PlayerBomb>() : null;
 
-                if (tmp != null)
+                if (bomb != null)
                 {
-                    tmp.increaseRadius(radiusMultiplier);
+                    bomb.increaseRadius(radiusMultiplier);
                 }
             }
 
@@ -160,15 +155,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_AffectivePoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                PlayerHealth tmp1 = stat.playableCharacter.GetComponent<PlayerHealth>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerHealth playerHealth = character.playableCharacter.GetComponent<PlayerHealth>();
 
-                if (tmp1 != null)
+                if (playerHealth != null)
                 {
-                    tmp1.maxHealth = tmp1.maxHealth + healthAmount;
+                    playerHealth.maxHealth = playerHealth.maxHealth + healthAmount;
                 }
             }
             SoundManager.instance.PlaySingle(upgradeSound);
@@ -196,14 +189,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_PhysicalPoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerController controller = character.playableCharacter.GetComponent<PlayerController>();
 
-                if (tmp != null)
+                if (controller != null)
                 {
-                    tmp.speed = tmp.speed * speedMultiplier;
+                    controller.speed = controller.speed * speedMultiplier;
                 }
             }
             SoundManager.instance.PlaySingle(upgradeSound);
@@ -230,15 +222,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_AffectivePoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                PlayerHealth tmp1 = stat.playableCharacter.GetComponent<PlayerHealth>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerHealth playerHealth = character.playableCharacter.GetComponent<PlayerHealth>();
 
-                if (tmp1 != null)
+                if (playerHealth != null)
                 {
-                    tmp1.maxDefense = tmp1.maxDefense + defenseAmount;
+                    playerHealth.maxDefense = playerHealth.maxDefense + defenseAmount;
                 }
             }
             SoundManager.instance.PlaySingle(upgradeSound);
@@ -266,14 +256,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_PhysicalPoints() >= purchaseCost)
         {
-            foreach (Characters stat in GameManager.Instance.characters)
+            foreach (Characters character in GameManager.Instance.characters)
             {
-                PlayerController tmp = stat.playableCharacter.GetComponent<PlayerController>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerController controller = character.playableCharacter.GetComponent<PlayerController>();
 
-                if (tmp != null)
+                if (controller != null)
                 {
-                    tmp.bombs = tmp.bombs + bombAmount;
+                    controller.bombs = controller.bombs + bombAmount;
                 }
             }
             SoundManager.instance.PlaySingle(upgradeSound);
@@ -300,14 +289,13 @@ public class PointShopMenu : MonoBehaviour
 
         if (BGamesWebAux.GetWEB_LinguisticPoints() >= purchaseCost)
         {
-            foreach (Weapons stat in GameManager.Instance.weapons)
+            foreach (Weapons weapon in GameManager.Instance.weapons)
             {
-                PlayerWeapon1 tmp = stat.playableWeapon.GetComponent<PlayerWeapon1>();
-                String name = tmp != null ? tmp.name : null;
+                PlayerWeapon1 playerWeapon = weapon.playableWeapon.GetComponent<PlayerWeapon1>();
 
-                if (tmp != null)
+                if (playerWeapon != null)
                 {
-                    tmp.fireRate = tmp.fireRate * fireRateMultiplier;
+                    playerWeapon.fireRate = playerWeapon.fireRate * fireRateMultiplier;
                 }
             }
             SoundManager.instance.PlaySingle(upgradeSound);
