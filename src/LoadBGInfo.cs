@@ -27,7 +27,7 @@ public class LoadBGInfo : MonoBehaviour
     }
 
     //Creates a array of bGPoints to store points on
-    private static bGPoints[] loadPoints;
+    private static bGPoints[] loadedPoints;
 
     public void LoadPoints()
     {
@@ -45,12 +45,12 @@ public class LoadBGInfo : MonoBehaviour
         UnityWebRequest requestAllAttributes = UnityWebRequest.Get(AllAtributesEndpoint);
         var attHandler = requestAllAttributes.SendWebRequest();
 
-        float Atimer = 0;
+        float timer = 0;
 
         while (!attHandler.isDone)
         {
-            Atimer += Time.deltaTime;
-            if (Atimer > waitTime)
+            timer += Time.deltaTime;
+            if (timer > waitTime)
                 break;
             yield return null;
         }
@@ -60,19 +60,19 @@ public class LoadBGInfo : MonoBehaviour
         {
             Debug.Log(requestAllAttributes.downloadHandler.text);
 
-            string[] aux4 = requestAllAttributes.downloadHandler.text.Split("[");
+            string[] openBracketSplit = requestAllAttributes.downloadHandler.text.Split("[");
 
-            Debug.Log("aux4: " + aux4[1]);
+            Debug.Log("aux4: " + openBracketSplit[1]);
 
-            string[] aux5 = aux4[1].Split("]");
+            string[] closeBracketSplit = openBracketSplit[1].Split("]");
 
-            string[] aux6 = aux5[0].Split("}");
+            string[] objectPieces = closeBracketSplit[0].Split("}");
 
-            Debug.Log("aux6: " + aux6[0]);
+            Debug.Log("aux6: " + objectPieces[0]);
 
-            string[] aux7 = regenJSON(aux6);//resuelve el problema de split con respecto al corchete
-            Debug.Log(aux7[0]);
-            Debug.Log(aux7[4]);
+            string[] pointJsons = regenJSON(objectPieces);//resuelve el problema de split con respecto al corchete
+            Debug.Log(pointJsons[0]);
+            Debug.Log(pointJsons[4]);
         }
         else
         {
@@ -113,28 +113,27 @@ public class LoadBGInfo : MonoBehaviour
                 // Obtiene la respuesta JSON desde el request
                 Debug.Log(requestAttributes.downloadHandler.text);
 
-                string[] aux4 = requestAttributes.downloadHandler.text.Split("[");
-                Debug.Log("aux4: " + aux4[1]);
+                string[] openBracketSplit = requestAttributes.downloadHandler.text.Split("[");
+                Debug.Log("aux4: " + openBracketSplit[1]);
 
-                string[] aux5 = aux4[1].Split("]");
+                string[] closeBracketSplit = openBracketSplit[1].Split("]");
 
-                Debug.Log("aux5: " + aux5[0]);
+                Debug.Log("aux5: " + closeBracketSplit[0]);
 
-                string[] aux6 = aux5[0].Split("}");
+                string[] objectPieces = closeBracketSplit[0].Split("}");
 
-                Debug.Log("aux6:" + aux6[4]);
+                Debug.Log("aux6:" + objectPieces[4]);
 
-                string[] aux7 = regenJSON(aux6);//resuelve el problema de split con respecto al corchete
+                string[] pointJsons = regenJSON(objectPieces);//resuelve el problema de split con respecto al corchete
 
-                Debug.Log(aux7[0]); //imprime el primer json
+                Debug.Log(pointJsons[0]); //imprime el primer json
 
-                Debug.Log(aux7[4]); //imprime el ultimo json
-                GetbPointsFromJSON(aux7); //la carga al array bGPoints
+                Debug.Log(pointJsons[4]); //imprime el ultimo json
+                GetbPointsFromJSON(pointJsons); //la carga al array bGPoints
 
-                Debug.Log("bPoint 2: " + loadPoints[2].data);
+                Debug.Log("bPoint 2: " + loadedPoints[2].data);
 
-                BGamesWebAux.loadPoints(loadPoints[0].data, loadPoints[1].data, loadPoints[2].data, loadPoints[3].data, loadPoints[4].data);//envía la furmación al juego para ser usada en las mejoras
-                BGamesWebAux.GetWEB_SocialPoints();
+                BGamesWebAux.loadPoints(loadedPoints[0].data, loadedPoints[1].data, loadedPoints[2].data, loadedPoints[3].data, loadedPoints[4].data);//envía la furmación al juego para ser usada en las mejoras
                 GameObject pointViewer = pointShopMenu.transform.Find("PointViewer").gameObject;
                 Text socialText = pointViewer.transform.Find("SocialText").GetComponent<Text>();
                 socialText.text = "Social = " + BGamesWebAux.GetWEB_SocialPoints().ToString();
@@ -210,24 +209,24 @@ public class LoadBGInfo : MonoBehaviour
             auxBPoints[i] = auxBGPoint; // lo guarda en el array auxiliar local
         }
         
-        loadPoints = auxBPoints; //sobreescribe
+        loadedPoints = auxBPoints; //sobreescribe
     }
 
     public static string GetDimension(int index)
     {
-        return loadPoints[index].name;
+        return loadedPoints[index].name;
     }
 
     public static int GetData(int index)
     {
-        return loadPoints[index].data;
+        return loadedPoints[index].data;
     }
 
     public static int AllPoints()//extrae todos los puntos de los atributos (para casos donde la organización de los atributos no corresponda en magnitud)
     {
         int ap = 0;
 
-        foreach (var item in loadPoints)
+        foreach (var item in loadedPoints)
         {
             ap = ap + item.data;
         }
@@ -241,25 +240,23 @@ public class LoadBGInfo : MonoBehaviour
         Debug.Log("Time Init: "+timeInit);
 
         int player = BGamesData.bGamesUser.id_players;
-        int newData = data;
-        Debug.Log("New data: " + newData);
-        int attributeId = id_attribute;
+        Debug.Log("New data: " + data);
         // Crea los parámetros a enviar
         WWWForm myForm = new WWWForm();
 
         myForm.AddField("id_player", player);
-        myForm.AddField("new_data", newData);
-        myForm.AddField("id_attributes", attributeId);
+        myForm.AddField("new_data", data);
+        myForm.AddField("id_attributes", id_attribute);
 
         UnityWebRequest requestSpend = UnityWebRequest.Post(SpendAttributeEndpoint, myForm);
         var spndHandler = requestSpend.SendWebRequest();
 
-        float Atimer = 0;
+        float timer = 0;
 
         while (!spndHandler.isDone)
         {
-            Atimer += Time.deltaTime;
-            if (Atimer > waitTime)
+            timer += Time.deltaTime;
+            if (timer > waitTime)
                 break;
             yield return null;
         }
