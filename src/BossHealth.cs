@@ -52,9 +52,9 @@ public class BossHealth : MonoBehaviour
         {
             // Instanciar el cofre dentro del objeto encontrado
             GameObject finalChestInstance = Instantiate(finalChest, Vector3.zero, Quaternion.identity);
-            GameObject instantiateEndPortal = Instantiate(endPortal, new Vector3(0f, 3f, 0f), Quaternion.identity);
+            GameObject endPortalInstance = Instantiate(endPortal, new Vector3(0f, 3f, 0f), Quaternion.identity);
             finalChestInstance.transform.SetParent(roomObject.transform);
-            instantiateEndPortal.transform.SetParent(roomObject.transform); // Hacer el cofre y el portal hijos del objeto encontrado
+            endPortalInstance.transform.SetParent(roomObject.transform); // Hacer el cofre y el portal hijos del objeto encontrado
         }
         else
         {

@@ -48,7 +48,7 @@ public class CameraFollow : MonoBehaviour
 
     public void SetCameraSize(float start, float target)
     {
-        StartCoroutine(ChangeCameraSizeCoroutine2(start, target, 1f));
+        StartCoroutine(ScaleCameraSizeCoroutine(start, target, 1f));
     }
 
     System.Collections.IEnumerator ChangeCameraSizeCoroutine(float target, float duration)
@@ -67,10 +67,10 @@ public class CameraFollow : MonoBehaviour
         pixelPerfectCamera.assetsPPU = Mathf.RoundToInt(targetPPU);        
     }
 
-    System.Collections.IEnumerator ChangeCameraSizeCoroutine2(float startsize, float targetSize, float duration)
+    System.Collections.IEnumerator ScaleCameraSizeCoroutine(float startSize, float targetSize, float duration)
     {
         float startPPU = pixelPerfectCamera.assetsPPU;
-        float targetPPU = startPPU * (startsize/targetSize);
+        float targetPPU = startPPU * (startSize/targetSize);
         Debug.Log($"Start PPU: {startPPU}, Target PPU: {targetPPU}");
 
         float elapsed = 0f;

@@ -25,7 +25,7 @@ public class DetectAndShoot : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(FindPlayerAndSubscribe());
+        StartCoroutine(FindPlayer());
         animator = GetComponent<Animator>();
     }
 
@@ -74,7 +74,7 @@ public class DetectAndShoot : MonoBehaviour
 
 
 
-    private IEnumerator FindPlayerAndSubscribe()
+    private IEnumerator FindPlayer()
     {
         // Esperar hasta que el objeto con la etiqueta "Player" esté disponible
         while (playerT == null)

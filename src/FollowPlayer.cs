@@ -24,7 +24,7 @@ public class FollowPlayer : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(FindPlayerAndSubscribe());
+        StartCoroutine(FindPlayer());
         animator = GetComponent<Animator>();
     }
 
@@ -57,7 +57,7 @@ public class FollowPlayer : MonoBehaviour
         
     }
 
-    private IEnumerator FindPlayerAndSubscribe()
+    private IEnumerator FindPlayer()
     {
         // Esperar hasta que el objeto con la etiqueta "Player" esté disponible
         while (playerT == null)

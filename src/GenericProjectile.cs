@@ -45,8 +45,7 @@ public class GenericProjectile : MonoBehaviour
 
     private IEnumerator DestroyProjectile()
     {
-        float time = bulletLife;
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSeconds(bulletLife);
         Destroy(gameObject);
     }
 

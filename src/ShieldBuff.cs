@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[CreateAssetMenuAttribute(menuName = "Powerups/ShieldBuff")]
+[CreateAssetMenu(menuName = "Powerups/ShieldBuff")]
 public class ShieldBuff : PowerupEffect
 {
     public int amount = 20;

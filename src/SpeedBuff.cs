@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[CreateAssetMenuAttribute(menuName = "Powerups/SpeedBuff")]
+[CreateAssetMenu(menuName = "Powerups/SpeedBuff")]
 public class SpeedBuff : PowerupEffect
 {
     public float amount = 1.5f;

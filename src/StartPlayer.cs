@@ -39,7 +39,7 @@ public class StartPlayer : MonoBehaviour
         }
         // Instance the player weapon
         GameObject weapon = Instantiate(GameManager.Instance.weapons[index].playableWeapon, player.transform);
-        weapon.transform.localPosition = new Vector3(0, -0.200000003f, 0);
+        weapon.transform.localPosition = new Vector3(0, -0.2f, 0);
 
         PlayerWeapon1 playerWeapon = weapon.GetComponent<PlayerWeapon1>();
 
