@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The level's jobs (12-29 of PLAN.md), played through the start's scenes, then the rules they rest on.
+// The levels, played through the start's scenes, then the rules they rest on.
 public class LevelTests : GameTest
 {
     static GameObject Player => GameObject.FindWithTag("Player");
@@ -33,7 +33,7 @@ public class LevelTests : GameTest
     // Enters room 2, whose chaser and turret come alive.
     void EnterRoom2() { Put(27, 0); Run("wait 0.1"); }
 
-    // ---- one test per job ----
+    // ---- what the player does ----
 
     [Fact]
     public void MoveAndDash()
@@ -297,7 +297,7 @@ public class LevelTests : GameTest
         Assert.Equal((0.0, 16, 52f), (System.Math.Round(fade.fadeCanvasGroup.alpha, 3), ppu.assetsPPU, cam.transform.position.x));
     }
 
-    // ---- the rules the jobs rest on ----
+    // ---- the rules those rest on ----
 
     [Fact]
     public void DefenseIsTakenBeforeHealth()

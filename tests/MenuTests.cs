@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The start menu's jobs (1-11 of PLAN.md), played through the StartMenu scene.
+// The start menu, played through the StartMenu scene.
 public class MenuTests : GameTest
 {
     static string[] LogIn(string name, string password) =>
@@ -18,7 +18,6 @@ public class MenuTests : GameTest
 
     static GameObject Character(int i) => GameManager.Instance.characters[i].playableCharacter;
 
-    // Job 1
     [Fact]
     public void LoginOpensTheProfileAndStartsTheSession()
     {
@@ -46,7 +45,6 @@ public class MenuTests : GameTest
         Assert.False(SessionManager.Instance.IsLoggedIn);
     }
 
-    // Job 2
     [Fact]
     public void LogoutEndsTheSessionAndReturnsToTheMainMenu()
     {
@@ -57,7 +55,6 @@ public class MenuTests : GameTest
         Assert.False(SessionManager.Instance.IsLoggedIn);
     }
 
-    // Job 3
     [Fact]
     public void ConnectionCheckerFollowsTheServerStoppingAndStarting()
     {
@@ -80,7 +77,6 @@ public class MenuTests : GameTest
         finally { ConnectionChecker.OnConnectionStatusChanged -= record; }
     }
 
-    // Job 4
     [Fact]
     public void LoadPointsFillsThePointViewerAndTheStatus()
     {
@@ -93,7 +89,6 @@ public class MenuTests : GameTest
         Assert.Contains("StatusMessage: Can't connect to the server.", Run("click LoadPoints", "wait 0.1", "show"));
     }
 
-    // Job 5
     [Fact]
     public void TheNinePurchasesSpendThePointsAndUpgradeEveryCharacterAndWeapon()
     {
@@ -135,7 +130,6 @@ public class MenuTests : GameTest
         Assert.Contains("SocialText: Social = 200", reloaded);
     }
 
-    // Job 6
     [Fact]
     public void UpgradesMenuSpendsAndResetsTheChosenCharactersSkillPoints()
     {
@@ -152,7 +146,6 @@ public class MenuTests : GameTest
         Assert.Equal(80, PlayerPrefs.GetInt("Rogue_maxHealth"));
     }
 
-    // Job 7
     [Fact]
     public void WeaponMenuChoosesTheWeapon()
     {
@@ -162,7 +155,6 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("WeaponIndex"));
     }
 
-    // Job 8
     [Fact]
     public void WeaponUpgradesMenuSpendsTheWeaponsSkillPoints()
     {
@@ -190,7 +182,7 @@ public class MenuTests : GameTest
         Assert.Equal((0, 1), (PlayerPrefs.GetInt("Blaster_SkillPoints"), PlayerPrefs.GetInt("Blaster_bulletSpeedUpgrades")));
     }
 
-    // Job 9: the start menu's options, then the level's (from the pause menu).
+    // The start menu's options, then the level's (from the pause menu).
     [Fact]
     public void OptionsSetTheScreenAndVolumesAndEscapeClosesThem()
     {
@@ -207,7 +199,6 @@ public class MenuTests : GameTest
         Assert.DoesNotContain("MusicVolume: [slider]", shown);
     }
 
-    // Job 10
     [Fact]
     public void PlayStartsARunWithTheChosenCharacterWeaponAndSavedStats()
     {
@@ -237,7 +228,6 @@ public class MenuTests : GameTest
         Assert.NotNull(Find<PlayerController>());
     }
 
-    // Job 11
     [Fact]
     public void ExitQuitsTheGame()
     {
